@@ -62,7 +62,7 @@ public class Launguage : MonoBehaviour {
     /// </summary>
     void Start() {
         SetActualLang(LoadLang());
-        SetLang(LoadLang());
+        SetLang(m_iActualLang);
 
     }
 

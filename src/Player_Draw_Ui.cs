@@ -537,12 +537,12 @@ public class Player_Draw_Ui : MonoBehaviour
 
             if (PlayerMain.g_iMoney >= PlayerMain.Potions[1].iCost)
             {
-                RtmHealthPotionShop.FindChild("Buy_HealthPotion_Button").GetComponent<Button>().interactable = true;
+                RtmManaPotionShop.FindChild("Buy_ManaPotionButton").GetComponent<Button>().interactable = true;
                 RtmManaPotionShop.FindChild("Mana_Potion_Regen_Cost_Text").FindChild("Mana_Potion_Regen_Cost_Count_Text").GetComponent<Text>().color = Color.green;
             }
             else
             {
-                RtmHealthPotionShop.FindChild("Buy_HealthPotion_Button").GetComponent<Button>().interactable = false;
+                RtmManaPotionShop.FindChild("Buy_ManaPotionButton").GetComponent<Button>().interactable = false;
                 RtmManaPotionShop.FindChild("Mana_Potion_Regen_Cost_Text").FindChild("Mana_Potion_Regen_Cost_Count_Text").GetComponent<Text>().color = Color.red;
             }
         }

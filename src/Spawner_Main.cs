@@ -95,7 +95,9 @@ public class Spawner_Main : MonoBehaviour {
 
         if (m_bWaves) {
             if (m_iActualWave < m_iWaves) {
-                RandomZombieSpawn(Random.Range(0, 3));
+                for (int i = 0; i < m_iToSpawnWithRounds; i++) {
+                    RandomZombieSpawn(Random.Range(0, 3));
+                }
             }
         }
         else {

@@ -108,7 +108,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The stand-in's own: holds or releases a key from the next frame on.
+        /// The stand-in's own: holds or releases a key from the next frame on; a key held again
+        /// after a release is down anew.
         /// </summary>
         public static void SetKey(KeyCode key, bool held)
         {
@@ -119,6 +120,7 @@ namespace UnityEngine
             else
             {
                 g_Held.Remove(key);
+                g_HeldBefore.Remove(key);
             }
         }
 

@@ -231,6 +231,10 @@ namespace UnityEngine
         {
             component.m_GameObject = this;
             m_Components.Add(component);
+            if (component is Collider)
+            {
+                Physics.g_Colliders.Add((Collider)component);
+            }
             return component;
         }
 
@@ -417,7 +421,15 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
+            get
+            {
+                Quaternion world = m_LocalRotation;
+                for (Transform t = m_Parent; t != null; t = t.m_Parent)
+                {
+                    world = t.m_LocalRotation * world;
+                }
+                return world;
+            }
             set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
         }
 
@@ -433,7 +445,11 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 point)
         {
-            return position + rotation * Vector3.Scale(lossyScale, point);
+            for (Transform t = this; t != null; t = t.m_Parent)
+            {
+                point = t.m_LocalPosition + t.m_LocalRotation * Vector3.Scale(t.m_LocalScale, point);
+            }
+            return point;
         }
 
         public Vector3 InverseTransformPoint(Vector3 point)

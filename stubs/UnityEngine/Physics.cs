@@ -11,26 +11,21 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
         public bool enabled { get; set; } = true;
 
-        internal Vector3 center
-        {
-            get { return transform.position; }
-        }
-
         /// <summary>
         /// The half extents of the box that bounds the shape grown by margin.
         /// </summary>
         internal abstract Vector3 Extents(float margin);
 
         /// <summary>
-        /// The distance from point to the shape, 0 inside it.
+        /// The distance from point to the shape around center, 0 inside it.
         /// </summary>
-        internal abstract float DistanceTo(Vector3 point);
+        internal abstract float DistanceTo(Vector3 point, Vector3 center);
 
         /// <summary>
-        /// Where a segment from start along unit direction first meets the shape grown by margin,
-        /// as a distance along it; -1 when it does not within length.
+        /// Where a segment from start along unit direction first meets the shape around center
+        /// grown by margin, as a distance along it; -1 when it does not within length.
         /// </summary>
-        internal abstract float Sweep(Vector3 start, Vector3 direction, float length, float margin);
+        internal abstract float Sweep(Vector3 start, Vector3 direction, float length, float margin, Vector3 center);
     }
 
     public sealed class SphereCollider : Collider
@@ -42,12 +37,12 @@ namespace UnityEngine
             return Vector3.one * (radius + margin);
         }
 
-        internal override float DistanceTo(Vector3 point)
+        internal override float DistanceTo(Vector3 point, Vector3 center)
         {
             return Math.Max(0f, Vector3.Distance(point, center) - radius);
         }
 
-        internal override float Sweep(Vector3 start, Vector3 direction, float length, float margin)
+        internal override float Sweep(Vector3 start, Vector3 direction, float length, float margin, Vector3 center)
         {
             Vector3 offset = start - center;
             float r = radius + margin;
@@ -76,37 +71,36 @@ namespace UnityEngine
             return size / 2f + Vector3.one * margin;
         }
 
-        internal override float DistanceTo(Vector3 point)
+        internal override float DistanceTo(Vector3 point, Vector3 center)
         {
             Vector3 e = Extents(0f);
             Vector3 d = point - center;
             return new Vector3(Math.Max(0f, Math.Abs(d.x) - e.x), Math.Max(0f, Math.Abs(d.y) - e.y), Math.Max(0f, Math.Abs(d.z) - e.z)).magnitude;
         }
 
-        internal override float Sweep(Vector3 start, Vector3 direction, float length, float margin)
+        internal override float Sweep(Vector3 start, Vector3 direction, float length, float margin, Vector3 center)
         {
             Vector3 e = Extents(margin);
-            float[] from = { start.x - center.x, start.y - center.y, start.z - center.z };
-            float[] along = { direction.x, direction.y, direction.z };
-            float[] half = { e.x, e.y, e.z };
             float enter = 0f;
             float exit = length;
-            for (int i = 0; i < 3; i++)
+            bool meets = Slab(start.x - center.x, direction.x, e.x, ref enter, ref exit) && Slab(start.y - center.y, direction.y, e.y, ref enter, ref exit) && Slab(start.z - center.z, direction.z, e.z, ref enter, ref exit);
+            return meets && enter <= exit ? enter : -1f;
+        }
+
+        /// <summary>
+        /// Narrows enter and exit to where the segment lies within one axis of the box.
+        /// </summary>
+        static bool Slab(float from, float along, float half, ref float enter, ref float exit)
+        {
+            if (Math.Abs(along) < 1e-9f)
             {
-                if (Math.Abs(along[i]) < 1e-9f)
-                {
-                    if (Math.Abs(from[i]) > half[i])
-                    {
-                        return -1f;
-                    }
-                    continue;
-                }
-                float t1 = (-half[i] - from[i]) / along[i];
-                float t2 = (half[i] - from[i]) / along[i];
-                enter = Math.Max(enter, Math.Min(t1, t2));
-                exit = Math.Min(exit, Math.Max(t1, t2));
+                return Math.Abs(from) <= half;
             }
-            return enter <= exit ? enter : -1f;
+            float t1 = (-half - from) / along;
+            float t2 = (half - from) / along;
+            enter = Math.Max(enter, Math.Min(t1, t2));
+            exit = Math.Min(exit, Math.Max(t1, t2));
+            return true;
         }
     }
 
@@ -181,8 +175,9 @@ namespace UnityEngine
                 if (box && !box.isTrigger && box.gameObject != gameObject && v.y <= 0f)
                 {
                     Vector3 e = box.Extents(0f);
-                    float top = box.center.y + e.y;
-                    if (Math.Abs(after.x - box.center.x) <= e.x && Math.Abs(after.z - box.center.z) <= e.z && before.y - below >= top - 0.01f && after.y - below < top)
+                    Vector3 center = box.transform.position;
+                    float top = center.y + e.y;
+                    if (Math.Abs(after.x - center.x) <= e.x && Math.Abs(after.z - center.z) <= e.z && before.y - below >= top - 0.01f && after.y - below < top)
                     {
                         after.y = top + below;
                         v.y = 0f;
@@ -226,14 +221,20 @@ namespace UnityEngine
 
         static HashSet<(Collider, Collider)> g_Touching = new HashSet<(Collider, Collider)>();
 
+        /// <summary>
+        /// Every collider made, prefabs' too; a query looks at the enabled ones in the scene.
+        /// </summary>
+        internal static readonly List<Collider> g_Colliders = new List<Collider>();
+
         static List<Collider> Colliders()
         {
-            return Engine.Active<Collider>().FindAll(c => c.enabled);
+            return g_Colliders.FindAll(c => c.enabled && c.gameObject.inScene && c.gameObject.activeInHierarchy);
         }
 
-        internal static void ClearContacts()
+        internal static void Clear()
         {
             g_Touching.Clear();
+            g_Colliders.Clear();
         }
 
         /// <summary>
@@ -287,17 +288,17 @@ namespace UnityEngine
 
         static bool Overlap(Collider a, Collider b)
         {
-            SphereCollider sphere = a as SphereCollider;
-            if (sphere)
+            Vector3 ca = a.transform.position;
+            Vector3 cb = b.transform.position;
+            if (a is SphereCollider)
             {
-                return b.DistanceTo(sphere.center) <= sphere.radius;
+                return b.DistanceTo(ca, cb) <= ((SphereCollider)a).radius;
             }
-            sphere = b as SphereCollider;
-            if (sphere)
+            if (b is SphereCollider)
             {
-                return a.DistanceTo(sphere.center) <= sphere.radius;
+                return a.DistanceTo(cb, ca) <= ((SphereCollider)b).radius;
             }
-            Vector3 d = a.center - b.center;
+            Vector3 d = ca - cb;
             Vector3 e = a.Extents(0f) + b.Extents(0f);
             return Math.Abs(d.x) <= e.x && Math.Abs(d.y) <= e.y && Math.Abs(d.z) <= e.z;
         }
@@ -313,9 +314,10 @@ namespace UnityEngine
             bool hit = false;
             foreach (Collider collider in Colliders())
             {
-                if (collider.DistanceTo(start) > 0f)
+                Vector3 center = collider.transform.position;
+                if (collider.DistanceTo(start, center) > 0f)
                 {
-                    float t = collider.Sweep(start, direction, length, 0f);
+                    float t = collider.Sweep(start, direction, length, 0f, center);
                     if (t >= 0f && (!hit || t < hitInfo.distance))
                     {
                         hit = true;
@@ -337,9 +339,10 @@ namespace UnityEngine
             bool hit = false;
             foreach (Collider collider in Colliders())
             {
-                if (collider.DistanceTo(origin) > radius)
+                Vector3 center = collider.transform.position;
+                if (collider.DistanceTo(origin, center) > radius)
                 {
-                    float t = collider.Sweep(origin, direction.normalized, length, radius);
+                    float t = collider.Sweep(origin, direction.normalized, length, radius, center);
                     if (t >= 0f && (!hit || t < hitInfo.distance))
                     {
                         hit = true;
@@ -360,7 +363,8 @@ namespace UnityEngine
             List<RaycastHit> hits = new List<RaycastHit>();
             foreach (Collider collider in Colliders())
             {
-                float t = collider.DistanceTo(origin) <= radius ? 0f : collider.Sweep(origin, direction.normalized, length, radius);
+                Vector3 center = collider.transform.position;
+                float t = collider.DistanceTo(origin, center) <= radius ? 0f : collider.Sweep(origin, direction.normalized, length, radius, center);
                 if (t >= 0f)
                 {
                     hits.Add(Hit(collider, t == 0f ? Vector3.zero : origin + direction.normalized * t, t));
@@ -371,7 +375,7 @@ namespace UnityEngine
 
         public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
-            return Colliders().FindAll(c => c.DistanceTo(position) <= radius).ToArray();
+            return Colliders().FindAll(c => c.DistanceTo(position, c.transform.position) <= radius).ToArray();
         }
 
         static RaycastHit Hit(Collider collider, Vector3 point, float distance)
