@@ -62,6 +62,11 @@ static class Game
         return GameObject.Find(name).GetComponent<Text>();
     }
 
+    public static bool Shown(string canvas)
+    {
+        return GameObject.Find(canvas).GetComponent<Canvas>().enabled;
+    }
+
     /// <summary>
     /// A zombie's place on the ground, x and z from the player's start.
     /// </summary>

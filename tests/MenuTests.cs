@@ -11,7 +11,7 @@ public class MenuTests
         Game.Run("wait 0.5");
         Game.Skills.g_iSkillpoints = 3;
         Game.Run("key B");
-        Assert.True(GameObject.Find("Upgrade_Canvas").GetComponent<Canvas>().enabled);
+        Assert.True(Game.Shown("Upgrade_Canvas"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("0 -> 60", Game.Text("Main_Value_Count_Text2").text);
 
@@ -35,7 +35,7 @@ public class MenuTests
         Assert.Equal("0.4 -> 0.3", Game.Text("Delay_Count_Text1").text);
 
         Game.Run("press Upgrade_Button");
-        Assert.False(GameObject.Find("Upgrade_Canvas").GetComponent<Canvas>().enabled);
+        Assert.False(Game.Shown("Upgrade_Canvas"));
         Assert.Equal(1f, Time.timeScale);
     }
 
@@ -48,7 +48,7 @@ public class MenuTests
         Game.Run("wait 1");
         Game.Main.g_iMoney = 100;
         Game.Run("key V");
-        Assert.True(GameObject.Find("Shop_Canvas").GetComponent<Canvas>().enabled);
+        Assert.True(Game.Shown("Shop_Canvas"));
         Assert.Equal(0f, Time.timeScale);
 
         Game.Run("press Upgrade_Bots_Button", "press Upgrade_Bots_Button", "press Upgrade_Bots_Button");
@@ -67,7 +67,7 @@ public class MenuTests
         Assert.False(Game.Pressable("Buy_HealthPotion_Button"));
 
         Game.Run("press Exit_Shop_Button");
-        Assert.False(GameObject.Find("Shop_Canvas").GetComponent<Canvas>().enabled);
+        Assert.False(Game.Shown("Shop_Canvas"));
         Assert.Equal(1f, Time.timeScale);
     }
 
@@ -76,7 +76,7 @@ public class MenuTests
     {
         Game.Start();
         Game.Run("wait 1", "key V");
-        Assert.False(GameObject.Find("Shop_Canvas").GetComponent<Canvas>().enabled);
+        Assert.False(Game.Shown("Shop_Canvas"));
         Assert.Equal(1f, Time.timeScale);
 
         Upgrade_Skills upgrades = GameObject.Find("Scripts").GetComponent<Upgrade_Skills>();
@@ -132,16 +132,16 @@ public class MenuTests
     {
         Game.Start();
         Game.Run("wait 1", "key B", "key Escape");
-        Assert.False(GameObject.Find("Upgrade_Canvas").GetComponent<Canvas>().enabled);
-        Assert.False(GameObject.Find("Main_Menu").GetComponent<Canvas>().enabled);
+        Assert.False(Game.Shown("Upgrade_Canvas"));
+        Assert.False(Game.Shown("Main_Menu"));
 
         Game.Run("key Escape");
-        Assert.True(GameObject.Find("Main_Menu").GetComponent<Canvas>().enabled);
+        Assert.True(Game.Shown("Main_Menu"));
         Assert.Equal(0f, Time.timeScale);
         Game.Run("key Escape");
         Assert.Equal(1f, Time.timeScale);
         Game.Run("key Escape", "press Resume");
-        Assert.False(GameObject.Find("Main_Menu").GetComponent<Canvas>().enabled);
+        Assert.False(Game.Shown("Main_Menu"));
         Assert.Equal(1f, Time.timeScale);
 
         Game.Main.DeductHealth(50);

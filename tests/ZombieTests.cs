@@ -65,7 +65,7 @@ public class ZombieTests
         Game.Run("wait 1.25");
         Assert.True(Game.Main.g_bDead);
         Assert.Equal("Dead", Game.Player.transform.FindChild("Body").GetComponent<MeshRenderer>().materials[0].name);
-        Assert.True(GameObject.Find("Main_Menu").GetComponent<Canvas>().enabled);
+        Assert.True(Game.Shown("Main_Menu"));
         Assert.Equal(0f, Time.timeScale);
         Vector3 at = player.position;
         Game.Run("press Resume", "key W 20");

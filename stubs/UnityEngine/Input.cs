@@ -182,7 +182,7 @@ namespace UnityEngine
     /// </summary>
     public sealed class Camera : Behaviour
     {
-        public float fieldOfView { get; set; } = 60f;
+        float m_fFieldOfView = 60f;
 
         /// <summary>
         /// The camera on the object tagged MainCamera.
@@ -201,7 +201,7 @@ namespace UnityEngine
         /// </summary>
         Vector3 Through(Vector3 position)
         {
-            float tan = (float)Math.Tan(fieldOfView * Math.PI / 360.0);
+            float tan = (float)Math.Tan(m_fFieldOfView * Math.PI / 360.0);
             float aspect = (float)Screen.width / Screen.height;
             Vector3 local = new Vector3((position.x / Screen.width * 2f - 1f) * tan * aspect, (position.y / Screen.height * 2f - 1f) * tan, 1f);
             return transform.rotation * local;

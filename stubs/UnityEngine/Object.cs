@@ -204,11 +204,6 @@ namespace UnityEngine
             get { return m_Transform; }
         }
 
-        public bool activeSelf
-        {
-            get { return m_bActive; }
-        }
-
         public bool activeInHierarchy
         {
             get { return m_bActive && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); }
@@ -377,7 +372,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return m_Parent; }
-            set { SetParent(value); }
         }
 
         public Transform root

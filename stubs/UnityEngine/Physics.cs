@@ -116,19 +116,19 @@ namespace UnityEngine
         Vector3 m_Force;
 
         public Vector3 velocity { get; set; }
-        public float mass { get; set; } = 1f;
         public float drag { get; set; }
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
 
         /// <summary>
-        /// A force acts over the next physics step, an impulse changes the velocity at once.
+        /// A force acts over the next physics step, an impulse changes the velocity at once; the
+        /// mass is 1.
         /// </summary>
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (mode == ForceMode.Impulse)
             {
-                velocity += force / mass;
+                velocity += force;
             }
             else
             {
@@ -158,11 +158,11 @@ namespace UnityEngine
         /// </summary>
         internal void Step(float dt, List<Collider> colliders)
         {
-            Vector3 v = velocity + m_Force / mass * dt;
+            Vector3 v = velocity + m_Force * dt;
             m_Force = Vector3.zero;
             if (useGravity)
             {
-                v += Physics.gravity * dt;
+                v += new Vector3(0f, -9.81f, 0f) * dt;
             }
             v *= Math.Max(0f, 1f - drag * dt);
             Collider own = GetComponent<Collider>();
@@ -207,18 +207,11 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Transform transform;
-        public Collider collider;
-        public Vector3 point;
         public float distance;
     }
 
     public static class Physics
     {
-        public static Vector3 gravity
-        {
-            get { return new Vector3(0f, -9.81f, 0f); }
-        }
-
         static HashSet<(Collider, Collider)> g_Touching = new HashSet<(Collider, Collider)>();
 
         /// <summary>
@@ -321,7 +314,7 @@ namespace UnityEngine
                     if (t >= 0f && (!hit || t < hitInfo.distance))
                     {
                         hit = true;
-                        hitInfo = Hit(collider, start + direction * t, t);
+                        hitInfo = Hit(collider, t);
                     }
                 }
             }
@@ -346,7 +339,7 @@ namespace UnityEngine
                     if (t >= 0f && (!hit || t < hitInfo.distance))
                     {
                         hit = true;
-                        hitInfo = Hit(collider, origin + direction.normalized * t, t);
+                        hitInfo = Hit(collider, t);
                     }
                 }
             }
@@ -367,7 +360,7 @@ namespace UnityEngine
                 float t = collider.DistanceTo(origin, center) <= radius ? 0f : collider.Sweep(origin, direction.normalized, length, radius, center);
                 if (t >= 0f)
                 {
-                    hits.Add(Hit(collider, t == 0f ? Vector3.zero : origin + direction.normalized * t, t));
+                    hits.Add(Hit(collider, t));
                 }
             }
             return hits.ToArray();
@@ -378,12 +371,10 @@ namespace UnityEngine
             return Colliders().FindAll(c => c.DistanceTo(position, c.transform.position) <= radius).ToArray();
         }
 
-        static RaycastHit Hit(Collider collider, Vector3 point, float distance)
+        static RaycastHit Hit(Collider collider, float distance)
         {
             RaycastHit hit = new RaycastHit();
             hit.transform = collider.transform;
-            hit.collider = collider;
-            hit.point = point;
             hit.distance = distance;
             return hit;
         }
