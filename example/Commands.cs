@@ -114,7 +114,7 @@ public static class Commands
     /// <summary>
     /// Runs frames until they are done or the program is told to quit.
     /// </summary>
-    public static void Frames(int count)
+    static void Frames(int count)
     {
         for (int i = 0; i < count && !Engine.quitRequested; i++)
         {
@@ -189,7 +189,7 @@ public static class Commands
     /// Every visible Text, the three bars, the Buttons that can be pressed, and the player, the
     /// zombies and the spells with their positions.
     /// </summary>
-    public static void Show(TextWriter output)
+    static void Show(TextWriter output)
     {
         foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
         {
