@@ -96,9 +96,9 @@ using UnityEngine;
             bSpellInRange = false;
             if (cTargetInRange != Color.white) cTargetInRange = Color.white;
 
-            // The sphere sweeps upward from the zombie, so it catches anything within
-            // fSpellFoundRange of it.
-            raySpellHits = Physics.SphereCastAll(transform.position, fSpellFoundRange, Vector3.up);
+            // The sphere does not move, so it catches what lies within fSpellFoundRange of the
+            // zombie.
+            raySpellHits = Physics.SphereCastAll(transform.position, fSpellFoundRange, Vector3.up, 0f);
             if (raySpellHits.Length > 0)
             {
                 foreach (RaycastHit spellhit in raySpellHits)
@@ -169,7 +169,7 @@ using UnityEngine;
                     if (RayCAB.transform.tag != null)
                     {
                         if (RayCAB.transform.tag == "Zombie" &&
-                            GetComponent<Enemy_Movement>().TmTarget != TmTarget)
+                            RayCAB.transform.GetComponent<Enemy_Movement>().TmTarget != TmTarget)
                         {
                             bTargetInCollision = true;
                             // The sidestep point sits one unit to this zombie's left of the
@@ -188,7 +188,7 @@ using UnityEngine;
                     if (RayCBA.transform.tag != null)
                     {
                         if (RayCBA.transform.tag == "Zombie" &&
-                            GetComponent<Enemy_Movement>().TmTarget != TmTarget)
+                            RayCBA.transform.GetComponent<Enemy_Movement>().TmTarget != TmTarget)
                         {
                             bTargetInCollision = true;
                             // This sidestep point sits one unit to the right.
@@ -215,10 +215,11 @@ using UnityEngine;
                                 TimerOnce = false;
                                 TimeCounter = Time.time + 1f;
                                 bTargetDefault = true;
+                                return;
                             }
                         }
                         TimeCounter = Time.time + 0.2f;
-                        Vec3ActualTargetPosition = transform.position;
+                        VecLastPos = transform.position;
                         TimerOnce = true;
                         bTargetDefault = false;
                     }

@@ -10,7 +10,7 @@ public class Player_Mobile_Input : MonoBehaviour
     private Player_Movement playerMovement;
     private Player_Main playerMain;
     private int m_iMaxTouchCountSupport = 1;
-    public bool[] m_bCanShoot = new bool[1];
+    public bool[] m_bCanShoot = new bool[2];
     private bool m_bNewTouchId;
     private RaycastHit m_RayHitUi;
 
@@ -137,6 +137,7 @@ public class Player_Mobile_Input : MonoBehaviour
         {
             // When a lower-indexed touch ends, the shoot permission of later touches moves down
             // one index, because touch indices shift.
+            this.m_bCanShoot[touchId] = false;
             for (int i = 0; i < this.m_bCanShoot.Length; i++)
             {
                 if (this.m_bCanShoot[i] && touchId < i && i - 1 >= 0)
@@ -146,7 +147,6 @@ public class Player_Mobile_Input : MonoBehaviour
                     this.m_bNewTouchId = true;
                 }
             }
-            this.m_bCanShoot[touchId] = false;
         }
     }
 
@@ -159,7 +159,8 @@ public class Player_Mobile_Input : MonoBehaviour
 
     private void Update()
     {
-        // The mouse is only used when no touch is active, and passes finger id -1.
+        // The mouse is only used when no touch is active, and passes finger id -2, which is neither
+        // a touch nor the released joystick's -1.
         if (Input.touchCount <= 0 && Input.GetMouseButton(0))
         {
             bool canShoot = false;
@@ -171,7 +172,7 @@ public class Player_Mobile_Input : MonoBehaviour
             {
                 canShoot = true;
             }
-            this.CheckWhatToDo(Input.mousePosition, -1, canShoot);
+            this.CheckWhatToDo(Input.mousePosition, -2, canShoot);
         }
         int touchIndex = 0;
         // Touch indices beyond m_iMaxTouchCountSupport are ignored; the index must stay within

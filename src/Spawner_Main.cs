@@ -61,7 +61,7 @@ public class Spawner_Main : MonoBehaviour {
         }
 
         // The split test uses the previous count, while the loop starts from the new one. Each
-        // pass divides the previous count by one more wave until a wave holds at most 150.
+        // pass divides the new count by one more wave until a wave holds at most 150.
         if (m_iToSpawn > 150) {
             m_iWaves = 1;
             m_bWaves = true;
@@ -71,9 +71,7 @@ public class Spawner_Main : MonoBehaviour {
             do {
                 if (intcounter > 150) {
                     m_iWaves++;
-                    // m_iToSpawn / m_iWaves is integer division, so the result is already
-                    // truncated before RoundToInt.
-                    intcounter = Mathf.RoundToInt(m_iToSpawn / m_iWaves);
+                    intcounter = Mathf.RoundToInt(m_fToSpawn / m_iWaves);
                 }
                 else {
                     end = false;

@@ -13,9 +13,9 @@ public class TouchBehaviour : MonoBehaviour
     private void touchLogicCollider(Touch touch, Collider collider)
     {
         RaycastHit raycastHit;
-        // The sphere cast uses a zero direction from the world point under the touch.
-        Physics.SphereCast(Camera.main.ScreenToWorldPoint(touch.position), 0.1f, Vector3.zero, out raycastHit);
-        if (collider == raycastHit.transform)
+        // The sphere is cast from the world point under the touch along the camera's ray through it.
+        Physics.SphereCast(Camera.main.ScreenToWorldPoint(touch.position), 0.1f, Camera.main.ScreenPointToRay(touch.position).direction, out raycastHit);
+        if (collider == raycastHit.collider)
         {
             switch (touch.phase)
             {

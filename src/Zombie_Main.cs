@@ -142,7 +142,7 @@ public class Zombie_Main : MonoBehaviour {
             m_ColHitColliders = Physics.OverlapSphere(transform.position, m_fBlastRadius);
 
             foreach (Collider col in m_ColHitColliders) {
-                if (col != transform && col.transform.tag != "Bullet") {
+                if (col.transform != transform && col.transform.tag != "Bullet") {
                     if (col.transform.tag == "Zombie") {
                         col.GetComponent<Zombie_Main>().DeductHeal(Mathf.CeilToInt(g_iDamage * 0.35f));
                         if (col.GetComponent<Zombie_Main>().zombieType == ZombieType.Exploding) {

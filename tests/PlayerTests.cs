@@ -55,6 +55,32 @@ public class PlayerTests
         Vector3 lifted = player.position;
         Game.Run("wait 0.5");
         Assert.Equal(lifted, player.position);
+
+        // A second finger casts while the first holds the joystick, and goes on casting once the
+        // first lifts.
+        Touch stick = new Touch { fingerId = 0, position = new Vector2(250f, 200f), phase = TouchPhase.Began };
+        Touch aim = new Touch { fingerId = 1, position = new Vector2(1500f, 540f), phase = TouchPhase.Began };
+        Input.SetTouches(stick);
+        Engine.Frame();
+        stick.phase = TouchPhase.Moved;
+        stick.position = new Vector2(350f, 200f);
+        before = player.position;
+        for (int frame = 0; frame < 10; frame++)
+        {
+            Input.SetTouches(stick, aim);
+            Engine.Frame();
+            aim.phase = TouchPhase.Stationary;
+        }
+        Assert.True(player.position.x - before.x > 0.5f);
+        Assert.Equal(240, Game.Main.g_iMana);
+
+        stick.phase = TouchPhase.Ended;
+        Input.SetTouches(stick, aim);
+        Engine.Frame();
+        Input.SetTouches(aim);
+        Game.Run("wait 0.6");
+        Input.SetTouches();
+        Assert.Equal(230, Game.Main.g_iMana);
     }
 
     [Fact]
@@ -82,6 +108,11 @@ public class PlayerTests
 
         Game.Run("touch 1500 540 1500 540 1", "wait 1");
         Assert.Equal(new[] { 0, 20, 36, 100 }, zombies.Take(4).Select(z => z ? z.g_iHealth : 0));
+
+        // The mouse still casts after a click on the joystick's region.
+        int mana = Game.Main.g_iMana;
+        Game.Run("mouse 250 200", Game.CastRight);
+        Assert.Equal(mana - 10, Game.Main.g_iMana);
     }
 
     [Fact]

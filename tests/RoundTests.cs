@@ -45,20 +45,20 @@ public class RoundTests
         Game.Start();
         Game.Spawner.m_iToSpawn = 151;
         Game.Run("wait 1");
-        Assert.Equal(75, Game.Zombies.Length);
+        Assert.Equal(87, Game.Zombies.Length);
         Assert.Contains("Wave_Text: Wave: 1/2", Game.Run("show"));
 
         Game.KillAll();
         Game.WaitFor(() => Game.Text("Wave_Timer_Text").enabled);
         Assert.Equal("Next wave: 3", Game.Text("Wave_Timer_Text").text);
         Game.Run("wait 3");
-        Assert.Equal(75, Game.Zombies.Length);
+        Assert.Equal(87, Game.Zombies.Length);
         Assert.Contains("Wave_Text: Wave: 2/2", Game.Run("show"));
 
         Game.KillAll();
         Game.Run("wait 0.5");
         Assert.Equal("Next round: 15", Game.Text("Wave_Timer_Text").text);
-        Assert.Equal(150, Game.Spawner.ZombieLogicClass.g_KilledZombies);
+        Assert.Equal(174, Game.Spawner.ZombieLogicClass.g_KilledZombies);
     }
 
     [Fact]

@@ -206,6 +206,7 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
+        public Collider collider;
         public Transform transform;
         public float distance;
     }
@@ -374,6 +375,7 @@ namespace UnityEngine
         static RaycastHit Hit(Collider collider, float distance)
         {
             RaycastHit hit = new RaycastHit();
+            hit.collider = collider;
             hit.transform = collider.transform;
             hit.distance = distance;
             return hit;
