@@ -11,10 +11,6 @@ public class Equipment
     public int m_iUpgradeCount;
     public bool m_bMaxed;
 
-    public Equipment()
-    {
-    }
-
     /// <summary>
     /// Each upgrade adds m_iUpgradeCount points to the armour percent and raises the level; at
     /// level 15 the item is marked maxed and the shop stops selling it.

@@ -127,7 +127,7 @@ public class Player_Draw_Ui : MonoBehaviour
         {
             // The children of Spells_Case are named "1", "2" and so on, matching skill index + 1.
             Spells[i] = GameObject.Find("Spells_Case").GetComponent<RectTransform>();
-            Spells[i] = (RectTransform)Spells[i].FindChild((i + 1).ToString()).GetComponent<RectTransform>();
+            Spells[i] = Spells[i].FindChild((i + 1).ToString()).GetComponent<RectTransform>();
         }
 
         m_RTmMainMenu = GameObject.Find("Main_Menu").GetComponent<RectTransform>();

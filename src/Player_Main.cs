@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -37,10 +36,6 @@ public class Player_Main : MonoBehaviour
     private bool bPlayerRegeneration;
     private bool bPlayerRegenAnimation;
 
-    public Player_Main()
-    {
-    }
-
     /// <summary>
     /// Health and mana start full; both coroutines run for the life of the component.
     /// </summary>
@@ -63,7 +58,7 @@ public class Player_Main : MonoBehaviour
         {
             // Armour scales damage: 20 damage at 25 percent armour removes RoundToInt(20 - 5) = 15
             // health.
-            this.g_iHealth = this.g_iHealth - Mathf.RoundToInt((float)count - (float)count * (this.g_fEqPercent / 100f));
+            this.g_iHealth = this.g_iHealth - Mathf.RoundToInt(count - count * (this.g_fEqPercent / 100f));
             // Reaching zero or below marks death, and the early return skips the shared redraw
             // because it is drawn here.
             if (this.g_iHealth <= 0)
@@ -134,7 +129,7 @@ public class Player_Main : MonoBehaviour
             this.g_iMana = this.G_iMaxMana;
             // Each level needs 1.25 times the previous requirement plus a random 0 to 9, rounded
             // up: 100 becomes 125 to 134.
-            this.m_fExpToLvl = Mathf.Ceil(this.m_fLvlMultiplier * this.m_fExpToLvl + (float)UnityEngine.Random.Range(0, 10));
+            this.m_fExpToLvl = Mathf.Ceil(this.m_fLvlMultiplier * this.m_fExpToLvl + Random.Range(0, 10));
             this.g_iLvl++;
             // Skill points gained per level equal the current round number of the spawner.
             base.GetComponent<Player_Skills>().g_iSkillpoints = base.GetComponent<Player_Skills>().g_iSkillpoints + GameObject.Find("Spawner").GetComponent<Spawner_Main>().ZombieLogicClass.g_iRound;
@@ -191,14 +186,14 @@ public class Player_Main : MonoBehaviour
                     this.Potions[id].iCount--;
                     // The total restored is a fraction fRegen of the maximum, spread over iTimer
                     // seconds.
-                    base.StartCoroutine(this.PlayerHeal(this.Potions[id].fRegen * (float)this.G_iMaxHealth, this.Potions[id].iTimer));
+                    base.StartCoroutine(this.PlayerHeal(this.Potions[id].fRegen * this.G_iMaxHealth, this.Potions[id].iTimer));
                 }
                 break;
             case 1:
                 if (!this.bPlayerRegeneration && this.G_iMaxMana != this.g_iMana)
                 {
                     this.Potions[id].iCount--;
-                    base.StartCoroutine(this.PlayerManaRegen(this.Potions[id].fRegen * (float)this.G_iMaxMana, this.Potions[id].iTimer));
+                    base.StartCoroutine(this.PlayerManaRegen(this.Potions[id].fRegen * this.G_iMaxMana, this.Potions[id].iTimer));
                 }
                 break;
             default:
@@ -214,14 +209,14 @@ public class Player_Main : MonoBehaviour
             this.bPlayerHealing = true;
             // Healing is split into ticks of 0.25 seconds: 50 over 4 seconds gives 16 ticks of
             // CeilToInt(3.125) = 4.
-            int heal = Mathf.CeilToInt(toHeal / ((float)timerEnd / 0.25f));
+            int heal = Mathf.CeilToInt(toHeal / (timerEnd / 0.25f));
             float timer = 0f;
             this.particlesHeal.Play();
             while (true)
             {
                 if (!this.g_bDead)
                 {
-                    if (timer < (float)timerEnd)
+                    if (timer < timerEnd)
                     {
                         if (this.G_iMaxHealth != this.g_iHealth)
                         {
@@ -252,14 +247,14 @@ public class Player_Main : MonoBehaviour
         if (!this.bPlayerRegeneration)
         {
             this.bPlayerRegeneration = true;
-            int regen = Mathf.CeilToInt(toRegen / ((float)timerEnd / 0.25f));
+            int regen = Mathf.CeilToInt(toRegen / (timerEnd / 0.25f));
             float timer = 0f;
             this.particlesManaRegen.Play();
             while (true)
             {
                 if (!this.g_bDead)
                 {
-                    if (timer < (float)timerEnd)
+                    if (timer < timerEnd)
                     {
                         if (this.G_iMaxMana != this.g_iMana)
                         {

@@ -14,10 +14,6 @@ public class Player_Mobile_Input : MonoBehaviour
     private bool m_bNewTouchId;
     private RaycastHit m_RayHitUi;
 
-    public Player_Mobile_Input()
-    {
-    }
-
     /// <summary>
     /// uiResult 0 means the press missed the UI, 1 means a skill button, 2 means the move region,
     /// which claims the joystick for this finger.
@@ -58,8 +54,8 @@ public class Player_Mobile_Input : MonoBehaviour
     public int CheckScreenLinecastUi(Vector3 checkPosition)
     {
         int result = 0;
-        Debug.DrawLine(new Vector2((float)Screen.width * 0.5f, (float)Screen.height * 0.5f), checkPosition, Color.red, 10f);
-        if (Physics.Linecast(new Vector2((float)Screen.width * 0.5f, (float)Screen.height * 0.5f), checkPosition, out this.m_RayHitUi) && this.m_RayHitUi.transform)
+        Debug.DrawLine(new Vector2(Screen.width * 0.5f, Screen.height * 0.5f), checkPosition, Color.red, 10f);
+        if (Physics.Linecast(new Vector2(Screen.width * 0.5f, Screen.height * 0.5f), checkPosition, out this.m_RayHitUi) && this.m_RayHitUi.transform)
         {
             if (this.m_RayHitUi.transform.tag == "Ui")
             {
@@ -94,7 +90,6 @@ public class Player_Mobile_Input : MonoBehaviour
     private void moveManager(int touchId)
     {
         Touch touch = Input.GetTouch(touchId);
-        bool newTouchId = this.m_bNewTouchId;
         if (touch.phase == TouchPhase.Began)
         {
             // Whether a touch may shoot is decided when it starts, so a finger that began on UI
@@ -118,9 +113,8 @@ public class Player_Mobile_Input : MonoBehaviour
         {
             // After another finger lifts, the remaining touch is re-evaluated once as if it had
             // just begun.
-            if (newTouchId)
+            if (this.m_bNewTouchId)
             {
-                newTouchId = false;
                 if (this.CheckScreenLinecastUi(touch.position) != 0)
                 {
                     this.m_bCanShoot[touchId] = false;

@@ -20,10 +20,6 @@ public class Player_Movement : MonoBehaviour
     private Vector3 m_Vec3Mouse;
     public bool g_bCanMove = true;
 
-    public Player_Movement()
-    {
-    }
-
     private void CheckInput()
     {
         // Keyboard axes take priority; the cross-platform virtual joystick is read only when the
@@ -92,7 +88,7 @@ public class Player_Movement : MonoBehaviour
     {
         if (this.m_fHorizontal != 0f || this.m_fVertical != 0f)
         {
-            base.transform.Translate(new Vector3(this.m_fHorizontal, 0f, this.m_fVertical) * Time.deltaTime * (float)this.m_iSpeed);
+            base.transform.Translate(new Vector3(this.m_fHorizontal, 0f, this.m_fVertical) * Time.deltaTime * this.m_iSpeed);
         }
         if (this.m_bJump)
         {
@@ -100,7 +96,7 @@ public class Player_Movement : MonoBehaviour
             // does not treat the player as landed in the same step.
             this.m_RbThis.velocity = new Vector3(0f, 0.1f, 0f);
             this.m_bJump = false;
-            this.m_RbThis.AddForce(Vector3.up * (float)this.m_iJumpPower);
+            this.m_RbThis.AddForce(Vector3.up * this.m_iJumpPower);
         }
     }
 

@@ -5,10 +5,6 @@ public class Player_Shop_Main : MonoBehaviour
     private Player_Main playerMain;
     private Player_Draw_Ui drawUi;
 
-    public Player_Shop_Main()
-    {
-    }
-
     /// <summary>
     /// Buys one potion if money covers the cost and the count is below its limit; the shop redraws
     /// either way.

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -25,10 +24,6 @@ public class Player_Skills : MonoBehaviour
     private RaycastHit m_RayHitUi;
     public bool G_bCanFire = true;
 
-    public Player_Skills()
-    {
-    }
-
     /// <summary>
     /// Spawns the spell projectile at m_TmSpawner, charges its mana, and copies damage, penetration
     /// and cost onto the projectile.
@@ -37,15 +32,15 @@ public class Player_Skills : MonoBehaviour
     {
         if (!Skills[g_iActualSkill].m_GoSkill)
         {
-            Debug.Log(string.Concat("Nie znaleziono obiektu umiejętności [", this.g_iActualSkill, "]"));
+            Debug.Log("Nie znaleziono obiektu umiejętności [" + this.g_iActualSkill + "]");
             return;
         }
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Skills[this.g_iActualSkill].m_GoSkill, this.m_TmSpawner.position, this.m_TmSpawner.rotation);
-        Bullet_Main component = gameObject.GetComponent<Bullet_Main>();
+        GameObject spell = Instantiate(Skills[this.g_iActualSkill].m_GoSkill, this.m_TmSpawner.position, this.m_TmSpawner.rotation);
+        Bullet_Main bullet = spell.GetComponent<Bullet_Main>();
         this.PlayerMain.DeductMana(Skills[g_iActualSkill].m_iCost, false);
-        component.g_iDamage = Skills[g_iActualSkill].m_iDamage;
-        component.g_iCounter = Skills[g_iActualSkill].m_iPenetrationCounter;
-        component.fCost = Skills[g_iActualSkill].m_iCost;
+        bullet.g_iDamage = Skills[g_iActualSkill].m_iDamage;
+        bullet.g_iCounter = Skills[g_iActualSkill].m_iPenetrationCounter;
+        bullet.fCost = Skills[g_iActualSkill].m_iCost;
     }
 
     public void DeductAndShoot()

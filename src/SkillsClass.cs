@@ -18,10 +18,6 @@ public class SkillsClass
     public int m_iUpgradeMultiplierCost;
     public GameObject m_GoSkill;
 
-    public SkillsClass()
-    {
-    }
-
     /// <summary>
     /// Raises the level, adds to damage or heal, and lowers cost and delay without going below
     /// their minimums: cost 10, step 3, minimum 8 gives 8.

@@ -117,8 +117,8 @@ public class Spawner_Main : MonoBehaviour {
         GameObject r = null;
         // Spawns at a random spawn point with an offset of -5..4 on X and Z, because the integer
         // Random.Range excludes its upper bound.
-        Go = Instantiate(ReturnZombieToSpawn(RandomZombietype(20, 40)), m_TmSpawnPoints[Random.Range(0, m_TmSpawnPoints.Length)].position + new Vector3(Random.Range(-5, 5), 0, Random.Range(-5, 5)), Quaternion.identity) as GameObject;
-        r = Instantiate(m_GoZombieHealthBar, Go.transform.position, Quaternion.identity) as GameObject;
+        Go = Instantiate(ReturnZombieToSpawn(RandomZombietype(20, 40)), m_TmSpawnPoints[Random.Range(0, m_TmSpawnPoints.Length)].position + new Vector3(Random.Range(-5, 5), 0, Random.Range(-5, 5)), Quaternion.identity);
+        r = Instantiate(m_GoZombieHealthBar, Go.transform.position, Quaternion.identity);
         r.name = "ZombieHealthBar" + m_iCounter;
         r.GetComponent<Enemy_Dynamic_Health_Bar>().m_mainTransform = Go.transform;
         // Health bars go under the "HealthBars" child. NextWave compares the child count minus one

@@ -6,10 +6,6 @@ using UnityEngine;
 /// </summary>
 public class TouchBehaviour : MonoBehaviour
 {
-    public TouchBehaviour()
-    {
-    }
-
     private void touchLogicCollider(Touch touch, Collider collider)
     {
         RaycastHit raycastHit;

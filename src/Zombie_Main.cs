@@ -118,7 +118,7 @@ public class Zombie_Main : MonoBehaviour {
                 m_PtSystem.Play();
             }
             if (GoToSpawn) {
-                GameObject go = (GameObject)Instantiate(GoToSpawn, transform.position, transform.rotation);
+                GameObject go = Instantiate(GoToSpawn, transform.position, transform.rotation);
                 go.transform.name = go.transform.name + " | " + transform.name;
             }
             m_bDie = true;
