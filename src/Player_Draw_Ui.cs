@@ -39,7 +39,7 @@ public class Player_Draw_Ui : MonoBehaviour
     Text m_TxtShopInfoTunic;
     Text m_TxtShopInfoHelmet;
     Text m_TxtShopInfoGloves;
-    Text m_TxtShopUpgradeBost;
+    Text m_TxtShopUpgradeBots;
     Text m_TxtShopUpgradeSlacks;
     Text m_TxtShopUpgradeTunic;
     Text m_TxtShopUpgradeHelmet;
@@ -74,7 +74,7 @@ public class Player_Draw_Ui : MonoBehaviour
             ThisSkills = GetComponent<Player_Skills>();
         }
 
-        StartCoroutine(findScirpts());
+        StartCoroutine(findScripts());
     }
 
     /// <summary>
@@ -82,7 +82,7 @@ public class Player_Draw_Ui : MonoBehaviour
     /// and Lang, so they run only after both are found. The loop then ends, and nothing here finds
     /// them again later.
     /// </summary>
-    IEnumerator findScirpts() //Alles suchen und den HUd malen
+    IEnumerator findScripts() //Alles suchen und den HUd malen
     {
         while (true)
         {
@@ -169,7 +169,7 @@ public class Player_Draw_Ui : MonoBehaviour
         m_TxtShopInfoTunic = GameObject.Find("Upgrade_Info_Tunic_Text").GetComponent<Text>();
         m_TxtShopInfoHelmet = GameObject.Find("Upgrade_Info_Helmet_Text").GetComponent<Text>();
         m_TxtShopInfoGloves = GameObject.Find("Upgrade_Info_Gloves_Text").GetComponent<Text>();
-        m_TxtShopUpgradeBost = GameObject.Find("Upgrade_Cost_Bots_Text").GetComponent<Text>();
+        m_TxtShopUpgradeBots = GameObject.Find("Upgrade_Cost_Bots_Text").GetComponent<Text>();
         m_TxtShopUpgradeSlacks = GameObject.Find("Upgrade_Cost_Slacks_Text").GetComponent<Text>();
         m_TxtShopUpgradeTunic = GameObject.Find("Upgrade_Cost_Tunic_Text").GetComponent<Text>();
         m_TxtShopUpgradeHelmet = GameObject.Find("Upgrade_Cost_Helmet_Text").GetComponent<Text>();
@@ -455,7 +455,7 @@ public class Player_Draw_Ui : MonoBehaviour
         else
             m_TxtShopInfoGloves.text = PlayerMain.Equipment[4].m_fEqPercent.ToString() + "%";
 
-        m_TxtShopUpgradeBost.text = PlayerMain.Equipment[0].m_iUpgradeCost.ToString();
+        m_TxtShopUpgradeBots.text = PlayerMain.Equipment[0].m_iUpgradeCost.ToString();
         m_TxtShopUpgradeSlacks.text = PlayerMain.Equipment[1].m_iUpgradeCost.ToString();
         m_TxtShopUpgradeTunic.text = PlayerMain.Equipment[2].m_iUpgradeCost.ToString();
         m_TxtShopUpgradeHelmet.text = PlayerMain.Equipment[3].m_iUpgradeCost.ToString();
@@ -473,7 +473,7 @@ public class Player_Draw_Ui : MonoBehaviour
                 switch (i)
                 {
                     case 0:
-                        m_TxtShopUpgradeBost.color = Color.green;
+                        m_TxtShopUpgradeBots.color = Color.green;
                         break;
 
                     case 1:
@@ -501,7 +501,7 @@ public class Player_Draw_Ui : MonoBehaviour
                 switch (i)
                 {
                     case 0:
-                        m_TxtShopUpgradeBost.color = Color.red;
+                        m_TxtShopUpgradeBots.color = Color.red;
                         break;
 
                     case 1:
@@ -572,10 +572,10 @@ public class Player_Draw_Ui : MonoBehaviour
     /// offset is 155 - 38.75 = 116.25, and BarPos gives (116.25 + 1.55) / 2 = 58.9, so the fill
     /// sits at y = -58.9.
     /// </summary>
-    void SetBar(int barHeightMax, int playerStatsMax, int playerStastActual, RectTransform ImageRect) //health + MAna
+    void SetBar(int barHeightMax, int playerStatsMax, int playerStatsActual, RectTransform ImageRect) //health + MAna
     {
-        ImageRect.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(ImageRect.sizeDelta.x, BarSize(playerStatsMax, playerStastActual, barHeightMax));
-        ImageRect.GetChild(0).localPosition = new Vector2(0, BarPos(barHeightMax, barHeightMax - barHeightMax * BarSize(playerStatsMax, playerStastActual, 1)) * -1);
+        ImageRect.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(ImageRect.sizeDelta.x, BarSize(playerStatsMax, playerStatsActual, barHeightMax));
+        ImageRect.GetChild(0).localPosition = new Vector2(0, BarPos(barHeightMax, barHeightMax - barHeightMax * BarSize(playerStatsMax, playerStatsActual, 1)) * -1);
         // Puts the fill's own child back on the frame's position after the fill moves, so that
         // image stays in place while the fill above it shrinks.
         ImageRect.GetChild(0).GetChild(0).position = ImageRect.position;

@@ -29,7 +29,7 @@ public class Player_Main : MonoBehaviour
     public int g_iLvl;
     public int g_iMoney;
     private float m_fLvlMultiplier = 1.25f;
-    private float m_fRegenManaColdown;
+    private float m_fRegenManaCooldown;
     private float m_fHealTimer;
     private bool m_bHeal;
     private bool bPlayerHealing;
@@ -96,19 +96,19 @@ public class Player_Main : MonoBehaviour
         {
             // Mana is not clamped at zero here; callers check the cost before spending.
             this.g_iMana = this.g_iMana - count;
-            this.m_fRegenManaColdown = 2.5f;
+            this.m_fRegenManaCooldown = 2.5f;
             this.bPlayerRegenAnimation = false;
         }
         else if (this.g_iMana + count <= this.G_iMaxMana)
         {
             this.g_iMana = this.g_iMana + count;
-            this.m_fRegenManaColdown = 1f;
+            this.m_fRegenManaCooldown = 1f;
             this.bPlayerRegenAnimation = true;
         }
         else
         {
             this.g_iMana += this.G_iMaxMana - this.g_iMana;
-            this.m_fRegenManaColdown = 1f;
+            this.m_fRegenManaCooldown = 1f;
             this.bPlayerRegenAnimation = true;
         }
         this.DrawUi.Draw();
@@ -292,9 +292,9 @@ public class Player_Main : MonoBehaviour
         {
             if (!this.g_bDead)
             {
-                if (this.m_fRegenManaColdown > 0f)
+                if (this.m_fRegenManaCooldown > 0f)
                 {
-                    this.m_fRegenManaColdown = this.m_fRegenManaColdown - 0.25f;
+                    this.m_fRegenManaCooldown = this.m_fRegenManaCooldown - 0.25f;
                     if (!this.bPlayerRegeneration && !this.bPlayerRegenAnimation)
                     {
                         this.particlesManaRegen.Stop();

@@ -30,7 +30,7 @@ public class Player_Mobile_Input : MonoBehaviour
             }
             if (GameObject.Find("MobileInput").GetComponent<VirtualJoystickRegion>().fingerID != touchid && CanShoot)
             {
-                this.playerMovement.LoonOnMouse(shootPosition);
+                this.playerMovement.LookOnMouse(shootPosition);
                 this.playerSkills.DeductAndShoot();
             }
         }

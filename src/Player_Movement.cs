@@ -70,7 +70,7 @@ public class Player_Movement : MonoBehaviour
     /// Projects the screen point onto a horizontal plane at body height and faces the body towards
     /// it; the Slerp factor above 1 snaps instantly.
     /// </summary>
-    public void LoonOnMouse(Vector3 mouseposition)
+    public void LookOnMouse(Vector3 mouseposition)
     {
         Plane plane = new Plane(Vector3.up, this.m_TmBody.position);
         Ray ray = Camera.main.ScreenPointToRay(mouseposition);

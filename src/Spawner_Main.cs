@@ -138,12 +138,12 @@ public class Spawner_Main : MonoBehaviour {
     /// Random.Range(0, 50) gives 0..49. With (20, 40) and third left at 0: 0..20 gives 0
     /// (standard), 21..40 gives 1 (exploding), 41..49 falls through to 0.
     /// </summary>
-    int RandomZombietype(int first = 0, int second = 0, int thirtly = 0) {
+    int RandomZombietype(int first = 0, int second = 0, int third = 0) {
         int numbertoreturn = Random.Range(0, 50);
 
         if (numbertoreturn <= first) return 0;
         if (numbertoreturn > first && numbertoreturn <= second) return 1;
-        if (numbertoreturn > second && numbertoreturn <= thirtly) return 2;
+        if (numbertoreturn > second && numbertoreturn <= third) return 2;
 
         return 0;
 
