@@ -41,11 +41,11 @@ public class Player_Main : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        this.DrawUi = base.GetComponent<Player_Draw_Ui>();
+        this.DrawUi = GetComponent<Player_Draw_Ui>();
         this.g_iHealth = this.G_iMaxHealth;
         this.g_iMana = this.G_iMaxMana;
-        base.StartCoroutine(this.ManaRegen());
-        base.StartCoroutine(this.DrawUiC());
+        StartCoroutine(this.ManaRegen());
+        StartCoroutine(this.DrawUiC());
     }
 
     /// <summary>
@@ -132,7 +132,7 @@ public class Player_Main : MonoBehaviour
             this.m_fExpToLvl = Mathf.Ceil(this.m_fLvlMultiplier * this.m_fExpToLvl + Random.Range(0, 10));
             this.g_iLvl++;
             // Skill points gained per level equal the current round number of the spawner.
-            base.GetComponent<Player_Skills>().g_iSkillpoints = base.GetComponent<Player_Skills>().g_iSkillpoints + GameObject.Find("Spawner").GetComponent<Spawner_Main>().ZombieLogicClass.g_iRound;
+            GetComponent<Player_Skills>().g_iSkillpoints = GetComponent<Player_Skills>().g_iSkillpoints + GameObject.Find("Spawner").GetComponent<Spawner_Main>().ZombieLogicClass.g_iRound;
             this.DrawUi.DrawSpellPoints();
             this.g_fExp = 0f;
         }
@@ -147,7 +147,7 @@ public class Player_Main : MonoBehaviour
 
     private void Dead()
     {
-        base.GetComponent<Player_Movement>().g_bCanMove = false;
+        GetComponent<Player_Movement>().g_bCanMove = false;
         for (int i = 0; i < this.MeshesToOff.Length; i++)
         {
             if (this.MeshesToOff[i] != null)
@@ -186,14 +186,14 @@ public class Player_Main : MonoBehaviour
                     this.Potions[id].iCount--;
                     // The total restored is a fraction fRegen of the maximum, spread over iTimer
                     // seconds.
-                    base.StartCoroutine(this.PlayerHeal(this.Potions[id].fRegen * this.G_iMaxHealth, this.Potions[id].iTimer));
+                    StartCoroutine(this.PlayerHeal(this.Potions[id].fRegen * this.G_iMaxHealth, this.Potions[id].iTimer));
                 }
                 break;
             case 1:
                 if (!this.bPlayerRegeneration && this.G_iMaxMana != this.g_iMana)
                 {
                     this.Potions[id].iCount--;
-                    base.StartCoroutine(this.PlayerManaRegen(this.Potions[id].fRegen * this.G_iMaxMana, this.Potions[id].iTimer));
+                    StartCoroutine(this.PlayerManaRegen(this.Potions[id].fRegen * this.G_iMaxMana, this.Potions[id].iTimer));
                 }
                 break;
             default:

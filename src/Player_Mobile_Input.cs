@@ -146,9 +146,9 @@ public class Player_Mobile_Input : MonoBehaviour
 
     private void Start()
     {
-        this.playerSkills = base.GetComponent<Player_Skills>();
-        this.playerMovement = base.GetComponent<Player_Movement>();
-        this.playerMain = base.GetComponent<Player_Main>();
+        this.playerSkills = GetComponent<Player_Skills>();
+        this.playerMovement = GetComponent<Player_Movement>();
+        this.playerMain = GetComponent<Player_Main>();
     }
 
     private void Update()

@@ -78,7 +78,7 @@ public class Player_Movement : MonoBehaviour
         if (plane.Raycast(ray, out distance))
         {
             Vector3 point = ray.GetPoint(distance);
-            Quaternion quaternion = Quaternion.LookRotation(point - base.transform.position);
+            Quaternion quaternion = Quaternion.LookRotation(point - transform.position);
             this.m_TmBody.rotation = Quaternion.Slerp(this.m_TmBody.rotation, quaternion, 100f);
             Debug.DrawLine(this.m_TmBody.position, point);
         }
@@ -88,7 +88,7 @@ public class Player_Movement : MonoBehaviour
     {
         if (this.m_fHorizontal != 0f || this.m_fVertical != 0f)
         {
-            base.transform.Translate(new Vector3(this.m_fHorizontal, 0f, this.m_fVertical) * Time.deltaTime * this.m_iSpeed);
+            transform.Translate(new Vector3(this.m_fHorizontal, 0f, this.m_fVertical) * Time.deltaTime * this.m_iSpeed);
         }
         if (this.m_bJump)
         {
@@ -119,7 +119,7 @@ public class Player_Movement : MonoBehaviour
 
     private void Start()
     {
-        this.m_RbThis = base.GetComponent<Rigidbody>();
+        this.m_RbThis = GetComponent<Rigidbody>();
     }
 
     private void Update()

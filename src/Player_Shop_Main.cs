@@ -21,8 +21,8 @@ public class Player_Shop_Main : MonoBehaviour
 
     private void Start()
     {
-        this.playerMain = base.GetComponent<Player_Main>();
-        this.drawUi = base.GetComponent<Player_Draw_Ui>();
+        this.playerMain = GetComponent<Player_Main>();
+        this.drawUi = GetComponent<Player_Draw_Ui>();
     }
 
     /// <summary>

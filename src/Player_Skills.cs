@@ -182,8 +182,8 @@ public class Player_Skills : MonoBehaviour
     private void Start()
     {
         Time.timeScale = 1f;
-        this.PlayerDraw = base.GetComponent<Player_Draw_Ui>();
-        this.PlayerMain = base.GetComponent<Player_Main>();
+        this.PlayerDraw = GetComponent<Player_Draw_Ui>();
+        this.PlayerMain = GetComponent<Player_Main>();
     }
 
     /// <summary>

@@ -114,16 +114,16 @@ public class Spawner_Main : MonoBehaviour {
     /// </summary>
     void RandomZombieSpawn(int zombietype) {
         GameObject Go = null;
-        GameObject r = null;
+        GameObject healthBar = null;
         // Spawns at a random spawn point with an offset of -5..4 on X and Z, because the integer
         // Random.Range excludes its upper bound.
         Go = Instantiate(ReturnZombieToSpawn(RandomZombietype(20, 40)), m_TmSpawnPoints[Random.Range(0, m_TmSpawnPoints.Length)].position + new Vector3(Random.Range(-5, 5), 0, Random.Range(-5, 5)), Quaternion.identity);
-        r = Instantiate(m_GoZombieHealthBar, Go.transform.position, Quaternion.identity);
-        r.name = "ZombieHealthBar" + m_iCounter;
-        r.GetComponent<Enemy_Dynamic_Health_Bar>().m_mainTransform = Go.transform;
+        healthBar = Instantiate(m_GoZombieHealthBar, Go.transform.position, Quaternion.identity);
+        healthBar.name = "ZombieHealthBar" + m_iCounter;
+        healthBar.GetComponent<Enemy_Dynamic_Health_Bar>().m_mainTransform = Go.transform;
         // Health bars go under the "HealthBars" child. NextWave compares the child count minus one
         // against the zombies left, so it expects that one child besides the zombies.
-        r.transform.SetParent(transform.FindChild("HealthBars"));
+        healthBar.transform.SetParent(transform.FindChild("HealthBars"));
         Go.GetComponent<Zombie_Idenity>().SetIdenity(m_iCounter);
         Go.transform.GetComponent<Zombie_Main>().m_TmSpawner = transform;
         Go.GetComponent<Enemy_Movement>().TmTarget = TmTarget;

@@ -76,9 +76,9 @@ public class Zombie_Main : MonoBehaviour {
     public void DeductHeal(int count, Transform dmgTransform = null) {
 
         if (dmgTransform && dmgTransform.GetComponent<Bullet_Main>()) {
-            Bullet_Main _Bullet_Main = dmgTransform.GetComponent<Bullet_Main>();
+            Bullet_Main bullet = dmgTransform.GetComponent<Bullet_Main>();
 
-            switch (_Bullet_Main.g_iBulletType()) {
+            switch (bullet.g_iBulletType()) {
                 case 0:
                 if (immunity == Immunity.Electric) {
                     count = Mathf.RoundToInt(count * 0.2f);
