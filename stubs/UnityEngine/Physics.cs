@@ -302,24 +302,7 @@ namespace UnityEngine
         /// </summary>
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo)
         {
-            Vector3 direction = (end - start).normalized;
-            float length = Vector3.Distance(start, end);
-            hitInfo = new RaycastHit();
-            bool hit = false;
-            foreach (Collider collider in Colliders())
-            {
-                Vector3 center = collider.transform.position;
-                if (collider.DistanceTo(start, center) > 0f)
-                {
-                    float t = collider.Sweep(start, direction, length, 0f, center);
-                    if (t >= 0f && (!hit || t < hitInfo.distance))
-                    {
-                        hit = true;
-                        hitInfo = Hit(collider, t);
-                    }
-                }
-            }
-            return hit;
+            return SphereCast(start, 0f, end - start, out hitInfo, Vector3.Distance(start, end));
         }
 
         /// <summary>
